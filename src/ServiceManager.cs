@@ -1,0 +1,178 @@
+using UnityEngine;
+using SA.Common.Pattern;
+
+/// <summary>
+/// Static wrapper around the Android game service. Score, achievement and leaderboard calls are
+/// dropped without notice unless isServiceAvailable is true.
+/// </summary>
+public class ServiceManager 
+{
+    public delegate void OnConnected(bool isSuccess);
+    public static event OnConnected onConnected;
+
+
+    private static System.Action<GooglePlayConnectionResult> init;
+private static System.Action<GooglePlayConnectionResult> recovery;
+    
+
+
+
+    //--------------------------------------
+    //  Public Methods
+    //--------------------------------------
+    public static void Init()
+    {
+        // With no network the connection is never attempted and subscribers get false at once.
+        if(Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            onConnected(false);
+            return;
+        }
+        
+
+        InitAndroid();
+        
+    }
+    public static void Recovery()
+    {
+        Recovery_Android();
+
+    }
+
+    /// <summary>
+    /// True only when the network is reachable and the connection state is connected. A connection
+    /// still in progress counts as unavailable.
+    /// </summary>
+    public static bool isServiceAvailable
+    {
+        get
+        {
+            bool available=false;
+            
+            if(Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                return false;
+            }
+            
+            
+            available = GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED;
+
+            return available;
+
+        }
+
+    }
+
+    public static void Reset()
+    {
+        GooglePlayManager.Instance.ResetAllAchievements();
+    }
+
+    public static void SumbmitLeaderBoard(string key, int score)
+    {
+        if(isServiceAvailable)
+            GooglePlayManager.Instance.SubmitScoreById(key, score);
+    }
+
+    public static void ShowLearderBoard(string key)
+    {
+        if (isServiceAvailable)
+            GooglePlayManager.Instance.ShowLeaderBoardById(key);
+        else
+        {
+                Init();
+                SumbmitLeaderBoard("CgkIgpWA39UBEAIQAA", GameDataManager.TopScore);
+                GooglePlayManager.Instance.ShowLeaderBoardById(key);
+        }
+    }
+
+
+    public static void UnlockAchievement(string key)
+    {
+        if(!isServiceAvailable)
+            return;
+
+             Android_UnlockAchievement(key);
+            
+    }
+
+    public static void IncrementAchievement(string key, int add_progress, int max_progress)
+    {
+        if(!isServiceAvailable)
+            return;
+
+            Android_IncrementAchievement(key, add_progress);
+
+
+        
+    }
+
+    public static void ShowAchievementBoard()
+    {
+        
+        if (isServiceAvailable)
+        {
+            GooglePlayManager.Instance.ShowAchievementsUI();
+        }
+        else
+        {
+            // Only starts connecting. The board is not shown by this call, so it has to be
+            // requested again once connected.
+            Init();
+        }
+    }
+
+    public static void ShowSystemPopup(string title = "", string content = "")
+    {
+        AndroidMessage.Create(title, content);
+    }
+
+    public static void ShowSystemPopup(string title, string content, string yes, string no, System.Action<DialogResult> onComplete)
+    {
+        AndroidDialog dialog = AndroidDialog.Create(title, content, yes, no);
+        // onComplete receives the button the user chose when the dialog closes.
+        dialog.ActionComplete += onComplete;
+    }
+
+    public static void ShowRateUsPopup(string title, string message)
+    {
+        AndroidRateUsPopUp.Create(title, message, ServiceIDs.GetMarketUrl());
+    }
+
+    //--------------------------------------
+    //  INITIALIZE
+    //--------------------------------------
+    private static void InitAndroid()
+    {
+// Every Init adds another handler, so each connection result reaches onConnected once per
+// subscription. Recovery removes one subscription.
+GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
+        GooglePlayConnection.Instance.Connect();
+    }
+    private static void Recovery_Android()
+    {
+GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+    }
+
+    /// <summary>
+    /// Relays both success and failure to onConnected subscribers.
+    /// </summary>
+    static void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
+    if (result.IsSuccess) {
+        Debug.Log("Connected!");
+        onConnected(true);
+    } else {
+        Debug.Log("Cnnection failed with code: " + result.code);
+        onConnected(false);
+    }
+} 
+
+    private static void Android_UnlockAchievement(string key)
+    {
+        GooglePlayManager.Instance.UnlockAchievementById(key);
+    }
+    private static void Android_IncrementAchievement(string key, int value)
+    {
+        GooglePlayManager.Instance.IncrementAchievementById(key, value);
+    }
+}
