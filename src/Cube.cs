@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Cube : MonoBehaviour {
+    public Coordinate coordinate;
+}
