@@ -37,9 +37,9 @@ public static class Program {
 
         Say ("2. Game services");
         ServiceManager.onConnected += ok => Say ($"   onConnected({ok}), available {ServiceManager.isServiceAvailable}");
-        ServiceManager.Init ();
-        ServiceManager.SumbmitLeaderBoard (Leaderboard, GameDataManager.TopScore);
         ServiceManager.ShowLearderBoard (Leaderboard);
+        Say ($"   signing in, available {ServiceManager.isServiceAvailable}");
+        Run (Frame);
         ServiceManager.UnlockAchievement ("achievement_first_bomb");
         ServiceManager.IncrementAchievement ("achievement_hundred_cubes", 5, 100);
         ServiceManager.ShowAchievementBoard ();

@@ -25,7 +25,8 @@ private static System.Action<GooglePlayConnectionResult> recovery;
         // With no network the connection is never attempted and subscribers get false at once.
         if(Application.internetReachability == NetworkReachability.NotReachable)
         {
-            onConnected(false);
+            if(onConnected != null)
+                onConnected(false);
             return;
         }
         
@@ -80,9 +81,19 @@ private static System.Action<GooglePlayConnectionResult> recovery;
             GooglePlayManager.Instance.ShowLeaderBoardById(key);
         else
         {
+                // Connecting is asynchronous: the top score goes to this board and the board opens
+                // once the connection succeeds.
+                OnConnected show = null;
+                show = isSuccess =>
+                {
+                    onConnected -= show;
+                    if (!isSuccess)
+                        return;
+                    SumbmitLeaderBoard(key, GameDataManager.TopScore);
+                    GooglePlayManager.Instance.ShowLeaderBoardById(key);
+                };
+                onConnected += show;
                 Init();
-                SumbmitLeaderBoard("CgkIgpWA39UBEAIQAA", GameDataManager.TopScore);
-                GooglePlayManager.Instance.ShowLeaderBoardById(key);
         }
     }
 
@@ -144,8 +155,9 @@ private static System.Action<GooglePlayConnectionResult> recovery;
     //--------------------------------------
     private static void InitAndroid()
     {
-// Every Init adds another handler, so each connection result reaches onConnected once per
-// subscription. Recovery removes one subscription.
+// Init keeps a single handler, so each connection result reaches onConnected once. Recovery
+// removes it.
+GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
         GooglePlayConnection.Instance.Connect();
     }
@@ -160,10 +172,12 @@ GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultRec
     static void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
     if (result.IsSuccess) {
         Debug.Log("Connected!");
-        onConnected(true);
+        if (onConnected != null)
+            onConnected(true);
     } else {
         Debug.Log("Cnnection failed with code: " + result.code);
-        onConnected(false);
+        if (onConnected != null)
+            onConnected(false);
     }
 } 
 

@@ -72,10 +72,7 @@ public class UIManager : MonoBehaviour {
     public void RefreshPanelInstant () {
         if (lastScore != 0) {
             lastScoreText.SetTextInstant ("0");
-            // Only a score of 1 is written here; other scores stay at "0" in this instant version.
-            if (lastScore == 1) {
-                lastScoreText.SetTextInstant (lastScore.ToString ());
-            }
+            lastScoreText.SetTextInstant (lastScore.ToString ());
 
             if (GameDataManager.TopScore > 0) {
                 topScoreText.SetText (GameDataManager.TopScore.ToString ());

@@ -16,8 +16,8 @@ public class PanelTests : SceneTest {
     [InlineData (0, 0, true, "|")]
     [InlineData (0, 7, true, "7|")]
     [InlineData (1, 7, true, "1|7")]
-    [InlineData (12, 20, true, "0|20")]
-    [InlineData (5, 0, true, "0|")]
+    [InlineData (12, 20, true, "12|20")]
+    [InlineData (5, 0, true, "5|")]
     public void RefreshFillsTheScoreTexts (int last, int top, bool instant, string expected) {
         GameController.LastScore = last;
         GameDataManager.TopScore = top;

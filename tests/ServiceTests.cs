@@ -4,8 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class ServiceTests : SceneTest {
-    private const string Leaderboard = "CgkIgpWA39UBEAIQAA";
+public class ServiceTests : SceneTest, IDisposable {
     private readonly StringWriter log = new StringWriter ();
     private readonly GooglePlayManager service = GooglePlayManager.Instance;
     private bool? connected;
@@ -16,32 +15,51 @@ public class ServiceTests : SceneTest {
         GooglePlayConnection.State = GPConnectionState.STATE_DISCONNECTED;
         service.bestScores.Clear ();
         ServiceManager.Reset ();
-        ServiceManager.onConnected += ok => {
-            connected = ok;
-            results++;
-        };
+        ServiceManager.onConnected += Record;
+    }
+
+    public void Dispose () {
+        ServiceManager.onConnected -= Record;
+    }
+
+    private void Record (bool ok) {
+        connected = ok;
+        results++;
     }
 
     [Fact]
     public void InitConnectsAndReportsToOnConnected () {
         Assert.False (ServiceManager.isServiceAvailable);
         ServiceManager.Init ();
+        Assert.False (ServiceManager.isServiceAvailable);
+        Run (Program.Frame);
         Assert.True (connected);
         Assert.True (ServiceManager.isServiceAvailable);
 
-        // Each Init subscribes once more; Recovery drops one subscription.
+        // Init subscribes to the connection result; Recovery drops the subscription.
         results = 0;
         GooglePlayConnection.Instance.Connect ();
+        Run (Program.Frame);
         int perConnect = results;
         ServiceManager.Recovery ();
         results = 0;
         GooglePlayConnection.Instance.Connect ();
+        Run (Program.Frame);
         Assert.Equal (perConnect - 1, results);
 
         Application.internetReachability = NetworkReachability.NotReachable;
         ServiceManager.Init ();
         Assert.False (connected);
         Assert.False (ServiceManager.isServiceAvailable);
+
+        // With nobody listening, connecting or failing to connect goes on quietly.
+        ServiceManager.onConnected -= Record;
+        ServiceManager.ShowAchievementBoard ();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        GooglePlayConnection.State = GPConnectionState.STATE_DISCONNECTED;
+        ServiceManager.ShowAchievementBoard ();
+        Run (Program.Frame);
+        Assert.True (ServiceManager.isServiceAvailable);
     }
 
     [Fact]
@@ -49,16 +67,19 @@ public class ServiceTests : SceneTest {
         ServiceManager.SumbmitLeaderBoard ("board", 5);
         Assert.Empty (service.bestScores);
 
+        // Signed out, the board signs in first, then takes the top score and opens.
         GameDataManager.TopScore = 9;
-        ServiceManager.ShowLearderBoard (Leaderboard);
+        ServiceManager.ShowLearderBoard ("board");
+        Assert.DoesNotContain ("Leaderboard", log.ToString ());
+        Run (Program.Frame);
         Assert.True (connected);
-        Assert.Equal (9, service.bestScores[Leaderboard]);
-        Assert.Contains ("Leaderboard " + Leaderboard + ": best 9", log.ToString ());
+        Assert.Equal (9, service.bestScores["board"]);
+        Assert.Contains ("Leaderboard board: best 9", log.ToString ());
 
-        ServiceManager.SumbmitLeaderBoard ("board", 5);
+        ServiceManager.SumbmitLeaderBoard ("board", 12);
         ServiceManager.SumbmitLeaderBoard ("board", 3);
         ServiceManager.ShowLearderBoard ("board");
-        Assert.Contains ("Leaderboard board: best 5", log.ToString ());
+        Assert.Contains ("Leaderboard board: best 12", log.ToString ());
     }
 
     [Fact]
@@ -68,6 +89,7 @@ public class ServiceTests : SceneTest {
         ServiceManager.ShowAchievementBoard ();
         Assert.Empty (service.unlockedAchievements);
         Assert.Empty (service.achievementSteps);
+        Run (Program.Frame);
         Assert.True (ServiceManager.isServiceAvailable);
         Assert.DoesNotContain ("Achievements", log.ToString ());
 

@@ -1,5 +1,5 @@
 // A plain stand-in for the Android Native plugin's Google Play game services and dialogs, written
-// from src/'s calls: sign-in succeeds at once, scores and achievements are kept in memory, boards
+// from src/'s calls: sign-in succeeds on the next frame, scores and achievements are kept in memory, boards
 // and dialogs are logged. The host answers a dialog on screen through AndroidDialog.Answer.
 using System;
 using System.Collections.Generic;
@@ -26,8 +26,11 @@ public class GooglePlayConnection : SA.Common.Pattern.Singleton<GooglePlayConnec
     public static event Action<GooglePlayConnectionResult> ActionConnectionResultReceived;
 
     public void Connect () {
-        State = GPConnectionState.STATE_CONNECTED;
-        ActionConnectionResultReceived?.Invoke (new GooglePlayConnectionResult ());
+        State = GPConnectionState.STATE_CONNECTING;
+        Host.Later (() => {
+            State = GPConnectionState.STATE_CONNECTED;
+            ActionConnectionResultReceived?.Invoke (new GooglePlayConnectionResult ());
+        });
     }
 }
 

@@ -9,6 +9,7 @@ namespace UnityEngine {
     public static class Host {
         internal static readonly List<GameObject> objects = new List<GameObject> ();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
+        private static readonly List<Action> later = new List<Action> ();
         private static bool loading;
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -22,6 +23,7 @@ namespace UnityEngine {
         public static void Reset () {
             objects.Clear ();
             coroutines.Clear ();
+            later.Clear ();
             PlayerPrefs.values.Clear ();
             Time.now = 0;
             Time.frameCount = 0;
@@ -46,12 +48,20 @@ namespace UnityEngine {
             throw new MissingFieldException (target.GetType ().Name, field);
         }
 
-        /// <summary>Runs frames of delta seconds each: Start, Update, then the coroutines.</summary>
+        /// <summary>Runs an action at the start of the next frame, as a device's callback arrives.</summary>
+        internal static void Later (Action action) {
+            later.Add (action);
+        }
+
+        /// <summary>Runs frames of delta seconds each: callbacks, Start, Update, then the coroutines.</summary>
         public static void Step (float delta, int frames = 1) {
             for (int i = 0 ; i < frames ; i++) {
                 Time.frameCount++;
                 Time.now += delta;
                 Time.deltaTime = delta;
+                var due = later.ToList ();
+                later.Clear ();
+                due.ForEach (action => action ());
                 var live = All<MonoBehaviour> ();
                 foreach (var behaviour in live.Where (Live).Where (b => !b.started)) {
                     behaviour.started = true;
