@@ -48,17 +48,12 @@ private static System.Action<GooglePlayConnectionResult> recovery;
     {
         get
         {
-            bool available=false;
-            
             if(Application.internetReachability == NetworkReachability.NotReachable)
             {
                 return false;
             }
             
-            
-            available = GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED;
-
-            return available;
+            return GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED;
 
         }
 

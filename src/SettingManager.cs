@@ -92,7 +92,7 @@ public class SettingManager : MonoBehaviour
         // Cycles downward: AUTO, HIGH, MEDIUM, LOW, AUTO. From LOW, q becomes -1, and adding COUNT
         // (4) gives 3, which is AUTO.
         q--;
-       for (;q < 0;)
+       while (q < 0)
             q += (int)Quality.COUNT;
         
         quality = q;
@@ -226,14 +226,14 @@ public class SettingManager : MonoBehaviour
                     float avg_fps = GetAverageFPS();
                     
                     // Clamped to LOW..HIGH so detection never stores AUTO and stops at the ends.
-                    int strong_quality = Mathf.Clamp((int)(_detectedQuality) + 1, 0, (int)Quality.HIGH);
-                    int poor_quality = Mathf.Clamp((int)(_detectedQuality) - 1, 0, (int)Quality.HIGH);
+                    int strong_quality = Mathf.Clamp((int)_detectedQuality + 1, (int)Quality.LOW, (int)Quality.HIGH);
+                    int poor_quality = Mathf.Clamp((int)_detectedQuality - 1, (int)Quality.LOW, (int)Quality.HIGH);
 
                     if(avg_fps > autoDetectThrehold.y)
                     {
                         detectData.Clear();
                         autoChangeCount++;
-                        _detectedQuality = (Quality)(strong_quality);
+                        _detectedQuality = (Quality)strong_quality;
                         // Changing the level goes through the fixed-level methods, which clear
                         // isAutoDetected. A step up or down therefore ends detection, and only an
                         // in-range window lets it continue.
@@ -243,7 +243,7 @@ public class SettingManager : MonoBehaviour
                     {
                         detectData.Clear();
                         autoChangeCount++;
-                        _detectedQuality = (Quality)(poor_quality);
+                        _detectedQuality = (Quality)poor_quality;
                         OnApplyQuality(_detectedQuality);
                     }
                     else
@@ -284,7 +284,7 @@ public class SettingManager : MonoBehaviour
         }
         
         // Never empty here, because a sample was added just before.
-        avg_fps /= (float)detectData.Count;
+        avg_fps /= detectData.Count;
         
         return avg_fps;
     }
@@ -302,8 +302,7 @@ public class SettingManager : MonoBehaviour
     { 
         get 
         {   
-            int value = GameDataBridge.GetInt(PP_MUTE, (int)AudioSetting.All);
-            return (AudioSetting)value; 
+            return (AudioSetting)GameDataBridge.GetInt(PP_MUTE, (int)AudioSetting.All);
         } 
         private set 
         {
