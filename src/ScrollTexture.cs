@@ -19,10 +19,10 @@ public class ScrollTexture : MonoBehaviour
 
     void Update()
     {
-        // The % in Clamp01 keeps the offset within (-1, 1) so it never grows without bound.
+        // The % in Fraction keeps the offset within (-1, 1) so it never grows without bound.
         // Negative speeds give negative offsets, which tile the same way.
         material.mainTextureOffset = material.mainTextureOffset + scrollSpeed * Time.deltaTime;
-        material.mainTextureOffset = Clamp01(material.mainTextureOffset);
+        material.mainTextureOffset = Fraction(material.mainTextureOffset);
 
         // tile_sine_duration is the pulse period in seconds. The scale swings between init minus
         // magnitude and init plus magnitude.
@@ -31,7 +31,7 @@ public class ScrollTexture : MonoBehaviour
         material.mainTextureScale = (Vector2.one * tile_sine_init_scale) + Mathf.Sin(progress * Mathf.PI * 2) * Vector2.one * tile_sine_magnetude_scale;
     }
 
-    Vector2 Clamp01 (Vector2 v)
+    Vector2 Fraction (Vector2 v)
     {
         return new Vector2(v.x%1, v.y%1);
     }
